@@ -6,9 +6,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using HarmonyLib;
 using RedLoader.Preferences;
 using RedLoader.Utils;
+using SonsSdk;
+using SonsSdk.Attributes;
 using UnityEngine;
 
 namespace RedLoader
@@ -17,6 +21,43 @@ namespace RedLoader
     {
         public static void Msg(string message) => Console.WriteLine(message);
         public static void Error(string message) => Console.WriteLine("[ERROR] " + message);
+    }
+
+    // Does with a mod what RedLoader does: constructs it, patches it, fills its asset references, calls its hooks
+    public static class ModLoader
+    {
+        private static readonly HashSet<Assembly> patched = new HashSet<Assembly>();
+        private static SonsMod mod;
+
+        public static SonsMod Load(Assembly assembly)
+        {
+            mod = (SonsMod)Activator.CreateInstance(assembly.GetTypes().Single(type => type.IsSubclassOf(typeof(SonsMod))));
+            if (mod.HarmonyPatchAll && patched.Add(assembly))
+            {
+                new Harmony(assembly.GetName().Name).PatchAll(assembly);
+            }
+            foreach (Type bundle in assembly.GetTypes().Where(type => type.IsDefined(typeof(AssetBundleAttribute))))
+            {
+                foreach (PropertyInfo property in bundle.GetProperties())
+                {
+                    // The bundle's art is not in the repository: a blank placeholder named as the reference
+                    if (property.GetCustomAttribute<AssetReferenceAttribute>() is AssetReferenceAttribute reference)
+                    {
+                        property.SetValue(null, new GameObject(reference.Name));
+                    }
+                }
+            }
+            mod.OnSdkInitialized();
+            return mod;
+        }
+
+        public static void OnGameStarted()
+        {
+            mod.OnSonsSceneInitialized(ESonsScene.Game);
+            mod.OnGameStart();
+        }
+
+        public static void OnUpdate() => mod.OnUpdateCallback?.Invoke();
     }
 
     public static class GameObjectExtensions
