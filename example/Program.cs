@@ -2,7 +2,9 @@
 // what the mod changed. dotnet run --project example -- [0|1|2] [multiplayer]   (crash 0 tree, 1 ocean, 2 snow)
 using System;
 using System.Linq;
+using System.IO;
 using RedLoader;
+using RedLoader.Utils;
 using Sons;
 using Sons.Cutscenes;
 using Sons.Environment;
@@ -30,3 +32,8 @@ foreach (GameObject pickup in GameObject.SceneRoots.Where(root => root.name.Star
 }
 Console.WriteLine($"  lightning strikes: {GameObject.Find("Atmosphere/WeatherSystem").GetComponent<WeatherSystem>().LightningStrikes}");
 Console.WriteLine($"  time of day: console {DebugConsole.Instance.CurrentTime}, intro forced to {intro.GetComponent<ForceTimeOfDay>()._timeOfDay}, crash forced to {crash.GetComponent<ForceTimeOfDay>()._timeOfDay}");
+string helicopterB = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/Chopper1/Chopper2ShakeSetup/imp_camera1_ShakeControl/imp_camera1_Shake/helicopterBActorPosition/";
+Console.WriteLine($"  extra choppers: RiseSpotChopper0 {(GameObject.Find(helicopterB + "RiseSpotChopper0") ? "there" : "absent")}, RiseSpotChopper1 {(GameObject.Find(helicopterB + "RiseSpotChopper1") ? "there" : "absent")}");
+string kelvin = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/Tacti2ActorPosition/RobbyCutScene/TacticalSoldier/GEO/";
+Console.WriteLine($"  Kelvin wears: {(GameObject.Find(kelvin + "RobbyHead").activeSelf ? "his own head (RobbyHead)" : "the tacticool look (head, sunglasses, mask)")}");
+Console.WriteLine($"  settings: {Path.Combine(LoaderEnvironment.UserDataDirectory, "RiseSpot.cfg")}");

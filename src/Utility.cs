@@ -153,7 +153,8 @@ namespace RiseSpot
 
                 DebugConsole.Instance.TrySetTimeOfDay(wakeuptime);
 
-                setupSecondChopper();
+                if (Config.ConfigClass.enableMoreChoppers.Value)
+                    setupSecondChopper();
             }
         }
 
@@ -496,6 +497,7 @@ namespace RiseSpot
 
         private static void setCrashRobby(string path)
         {
+            if (!Config.ConfigClass.enableSoldierKelvin.Value) return;
             GameObject heliGo = GameObject.Find(path);
             if (heliGo != null)
             {

@@ -111,7 +111,7 @@ namespace RedLoader
         public void SaveToFile(bool printMessage)
         {
             StringBuilder text = new StringBuilder();
-            foreach (ConfigCategory category in ConfigSystem.Categories.Values.Where(category => category.filePath == filePath))
+            foreach (ConfigCategory category in ConfigSystem.Categories.Values.Where(category => category.filePath == filePath && category.entries.Count > 0))
             {
                 text.AppendLine($"[{category.identifier}]");
                 foreach ((string key, string displayName, Func<object> value) in category.entries)

@@ -20,7 +20,11 @@ using Xunit;
 
 public class JobTests
 {
-    private const string IntroHeli = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/";
+    private const string IntroChopper = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/";
+    private const string IntroHeli = IntroChopper + "HelicopterAActorPosition/HelicopterA/";
+    private const string IntroKelvin = IntroChopper + "Tacti2ActorPosition/RobbyCutScene/TacticalSoldier/GEO/";
+    private const string HelicopterB = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/Chopper1/Chopper2ShakeSetup/imp_camera1_ShakeControl/imp_camera1_Shake/helicopterBActorPosition/";
+    private static readonly string Settings = Path.Combine(LoaderEnvironment.UserDataDirectory, "RiseSpot.cfg");
 
     private static string Logged(Action run)
     {
@@ -38,9 +42,11 @@ public class JobTests
         return log.ToString();
     }
 
-    // Loads RiseSpot as RedLoader does and plays a new game to the wake-up; returns the log
-    private static string Play(int crashIndex = 0, bool multiplayer = false) => Logged(() =>
+    // Loads RiseSpot as RedLoader does, with these settings in RiseSpot.cfg, and plays a new game to the wake-up; returns the log
+    private static string Play(int crashIndex = 0, bool multiplayer = false, string settings = "") => Logged(() =>
     {
+        Directory.CreateDirectory(LoaderEnvironment.UserDataDirectory);
+        File.WriteAllText(Settings, settings);
         ModLoader.Load(typeof(Mod).Assembly);
         NewGame.Play(crashIndex, multiplayer);
     });
@@ -62,6 +68,21 @@ public class JobTests
         {
             Assert.Single(Harmony.GetPatchInfo(method).Postfixes, patch => patch.PatchMethod.DeclaringType.DeclaringType == typeof(Utility));
         }
+    }
+
+    [Fact]
+    public void SettingsFileHoldsTheDefaultsAndTurnsOffTheChoppersAndKelvinsLook()
+    {
+        Play();
+        Assert.Equal(new[] { "[openingscene]", "enableMoreChoppers = true", "enableSoldierKelvin = true", "[crashscene]", "enableFireEffects = false", "enableLootSpawn = false" },
+            File.ReadLines(Settings).Where(line => line.StartsWith('[') || line.Contains(" = ")));
+
+        Play(settings: "[openingscene]\nenableMoreChoppers = false\nenableSoldierKelvin = false\n");
+
+        Assert.Null(GameObject.Find(HelicopterB + "RiseSpotChopper0"));
+        Assert.Null(GameObject.Find(HelicopterB + "RiseSpotChopper1"));
+        Assert.True(Active(IntroKelvin + "RobbyHead") && !Active(IntroKelvin + "head"));
+        Assert.True(Active("HelicopterTreeCrashCutscene(Clone)/positionOffset/introTreeCrash_ANIM_main_helicopter/Chopper/rotateOffset/chopper_CST1/moveOffset/RobbyCutScene/TacticalSoldier/GEO/RobbyHead"));
     }
 
     [Fact]
@@ -90,12 +111,10 @@ public class JobTests
         Assert.True(Active(IntroHeli + "Backpack(Clone)"));
         Assert.False(Active(IntroHeli + "Backpack(Clone)/Backpack/BackpackToArtifactLightning"));
         Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), GameObject.Find(IntroHeli + "Trails(Clone)").transform.localScale);
-        string kelvin = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/Tacti2ActorPosition/RobbyCutScene/TacticalSoldier/GEO/";
-        Assert.Equal(new[] { false, true, true, true }, new[] { "RobbyHead", "head", "sunglasses", "mask" }.Select(part => Active(kelvin + part)));
+        Assert.Equal(new[] { false, true, true, true }, new[] { "RobbyHead", "head", "sunglasses", "mask" }.Select(part => Active(IntroKelvin + part)));
         Assert.NotNull(GameObject.Find("lapTop1(Clone)/Display_Laptop 1/LaptopB"));
-        string helicopterB = "OpeningCutscene/RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/Chopper1/Chopper2ShakeSetup/imp_camera1_ShakeControl/imp_camera1_Shake/helicopterBActorPosition/";
-        Assert.NotNull(GameObject.Find(helicopterB + "RiseSpotChopper0"));
-        Assert.NotNull(GameObject.Find(helicopterB + "RiseSpotChopper1"));
+        Assert.NotNull(GameObject.Find(HelicopterB + "RiseSpotChopper0"));
+        Assert.NotNull(GameObject.Find(HelicopterB + "RiseSpotChopper1"));
         Assert.Contains("GO found! HelicopterTreeCrashCutscene", log);
     }
 

@@ -21,6 +21,7 @@ namespace RiseSpot
         }
         protected override void OnSdkInitialized()
         {
+            Config.ConfigClass.Init();
             loadBank("RiseSpot/Alpha/LapTop/master.bank");
         }
         protected override void OnSonsSceneInitialized(ESonsScene sonsScene)

@@ -206,6 +206,7 @@ namespace RiseSpot
         }
         public static void setupRobby()
         {
+            if (!Config.ConfigClass.enableSoldierKelvin.Value) return;
             GameObject robby = Utility.introScene.transform.Find("RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/Tacti2ActorPosition/RobbyCutScene/TacticalSoldier/GEO").gameObject;
             robby.transform.Find("RobbyHead").gameObject.SetActive(false);
             robby.transform.Find("head").gameObject.SetActive(true);
