@@ -29,7 +29,7 @@ namespace RedLoader
         private static readonly HashSet<Assembly> patched = new HashSet<Assembly>();
         private static SonsMod mod;
 
-        public static SonsMod Load(Assembly assembly)
+        public static void Load(Assembly assembly)
         {
             mod = (SonsMod)Activator.CreateInstance(assembly.GetTypes().Single(type => type.IsSubclassOf(typeof(SonsMod))));
             if (mod.HarmonyPatchAll && patched.Add(assembly))
@@ -48,7 +48,6 @@ namespace RedLoader
                 }
             }
             mod.OnSdkInitialized();
-            return mod;
         }
 
         public static void OnGameStarted()
