@@ -44,7 +44,7 @@ namespace RiseSpot
                 RLog.Error("[copyFireFlicker] trans1 is NULL!");
             }
         }
-        public static void CopyAndPlaceDeadTacticool(Transform trnsform)
+        public static void CopyAndPlaceDeadTacticool(Transform spawnLocation)
         {
             float radius = 1f;
             Sons.Cutscenes.Cutscene cutscene_ = CutsceneManager.FindCutscene("HelicopterTreeCrashCutscene");
@@ -55,7 +55,7 @@ namespace RiseSpot
                 {
                     // Random vector near spawn position
                     Vector2 randomLocalPos = UnityEngine.Random.insideUnitCircle * radius;
-                    Vector3 globalPos = new Vector3(randomLocalPos.x, 0f, randomLocalPos.y) + trnsform.position;
+                    Vector3 globalPos = new Vector3(randomLocalPos.x, 0f, randomLocalPos.y) + spawnLocation.position;
 
                     //Tacticool functions
                     GameObject heli = TreeCrashComp._crashedHelicopterGo;
@@ -110,10 +110,10 @@ namespace RiseSpot
 
             RLog.Msg($"Created {name} at -> X: {posX}, Y: {posY}, Z: {posZ}");
         }
-        public static void setupCrashShovel(string T, float X, float Y, float Z)
+        public static void setupCrashShovel(string path, float X, float Y, float Z)
         {
-            RLog.Msg(T);
-            Transform transform = GameObject.Find(T).transform;
+            RLog.Msg(path);
+            Transform transform = GameObject.Find(path).transform;
             Utility.shovelCopy.SetParent(transform, false);
             Utility.shovelCopy.transform.localPosition = new Vector3(X, Y, Z);
             Utility.shovelCopy.transform.localRotation = Quaternion.Euler(0f, 0f, 89.5558f);
@@ -182,13 +182,13 @@ namespace RiseSpot
         }
         public static void spawnpickup(int itemID, float posX, float posY, float posZ, float rotX, float rotY, float rotZ)
         {
-            GameObject heli = SonsSdk.ItemTools.GetPickupPrefab(itemID).gameObject; // ItemID
-            GameObject heli_copy = GameObject.Instantiate(heli);
+            GameObject pickup = SonsSdk.ItemTools.GetPickupPrefab(itemID).gameObject; // ItemID
+            GameObject pickupCopy = GameObject.Instantiate(pickup);
 
-            heli_copy.transform.position = new Vector3(posX, posY, posZ);
-            heli_copy.transform.localRotation = Quaternion.Euler(rotX, rotY, rotZ);
+            pickupCopy.transform.position = new Vector3(posX, posY, posZ);
+            pickupCopy.transform.localRotation = Quaternion.Euler(rotX, rotY, rotZ);
 
-            RLog.Msg($"Spawned Pickup at: {heli_copy.transform.position}/{heli_copy.transform.localRotation}");
+            RLog.Msg($"Spawned Pickup at: {pickupCopy.transform.position}/{pickupCopy.transform.localRotation}");
         }
         public static void setupSmallFire()
         {
@@ -220,22 +220,22 @@ namespace RiseSpot
             if (cutscene_ != null)
             {
                 RLog.Msg("GetToTheChopperCutscene found!");
-                var strongholdCom = cutscene_.gameObject.GetComponent<GetToTheChopperCutscene>();
-                if (strongholdCom != null)
+                var chopperCutscene = cutscene_.gameObject.GetComponent<GetToTheChopperCutscene>();
+                if (chopperCutscene != null)
                 {
                     RLog.Msg("Found GetToTheChopperCutscene comp");
-                    GameObject bore = strongholdCom._backpackRoot.transform.Find("Root/Backpack").gameObject;
-                    GameObject boreCopy = GameObject.Instantiate(bore);
+                    GameObject backpack = chopperCutscene._backpackRoot.transform.Find("Root/Backpack").gameObject;
+                    GameObject backpackCopy = GameObject.Instantiate(backpack);
 
                     Transform introset = Utility.introScene.transform.Find("RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA").transform;
-                    boreCopy.SetParent(introset, false);
+                    backpackCopy.SetParent(introset, false);
 
-                    boreCopy.SetActive(true);
-                    boreCopy.transform.localPosition = new Vector3(-5.3709f, -9.7564f, -6.0345f);
-                    boreCopy.transform.localRotation = Quaternion.Euler(270f, 180f, 0f);
-                    boreCopy.transform.localScale = new Vector3(12f, 12f, 12f);
-                    GameObject boreArti = boreCopy.transform.Find("Backpack/BackpackToArtifactLightning").gameObject;
-                    boreArti.SetActive(false);
+                    backpackCopy.SetActive(true);
+                    backpackCopy.transform.localPosition = new Vector3(-5.3709f, -9.7564f, -6.0345f);
+                    backpackCopy.transform.localRotation = Quaternion.Euler(270f, 180f, 0f);
+                    backpackCopy.transform.localScale = new Vector3(12f, 12f, 12f);
+                    GameObject backpackArtifactLightning = backpackCopy.transform.Find("Backpack/BackpackToArtifactLightning").gameObject;
+                    backpackArtifactLightning.SetActive(false);
                 }
                 else
                 {
@@ -253,16 +253,16 @@ namespace RiseSpot
             introShotgun.transform.localPosition = new Vector3(-5.8836f, -11.6746f, -0.5655f);
             introShotgun.transform.localScale = new Vector3(12f, 12f, 12f);
         }
-        public static void setupWakeupLaptop(Transform trnsform)
+        public static void setupWakeupLaptop(Transform spawnLocation)
         {
             float radius = 2f;
-            GameObject goob = Utility.crashScene.transform.Find("BadGuyBadGuyIntro")?.gameObject;
+            GameObject badGuy = Utility.crashScene.transform.Find("BadGuyBadGuyIntro")?.gameObject;
 
-            if (goob != null && Utility.laptop != null)
+            if (badGuy != null && Utility.laptop != null)
             {
                 // Random vector near spawn position
                 Vector2 randomLocalPos = UnityEngine.Random.insideUnitCircle * radius;
-                Vector3 globalPos = new Vector3(randomLocalPos.x, 0f, randomLocalPos.y) + trnsform.position;
+                Vector3 globalPos = new Vector3(randomLocalPos.x, 0f, randomLocalPos.y) + spawnLocation.position;
 
                 Utility.laptop.transform.position = globalPos;
                 Utility.laptop.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -272,7 +272,7 @@ namespace RiseSpot
             }
             else
             {
-                RLog.Error($"Can't find BadGuy or Laptop: {goob} / {Utility.laptop}");
+                RLog.Error($"Can't find BadGuy or Laptop: {badGuy} / {Utility.laptop}");
             }
         }
     }
