@@ -134,9 +134,9 @@ namespace RiseSpot
 
             private static void Postfix(ref OpeningCutscene __instance)
             {
-                bool host = LocalPlayer.Entity;
+                bool Multiplayer = LocalPlayer.Entity;
 
-                if (host)
+                if (Multiplayer)
                 {
                     RLog.Error("RiseSpot is just a Singleplayer mod! You cant use them in Multiplayer");
                     return;
@@ -167,8 +167,8 @@ namespace RiseSpot
 
 
 
-                bool host = LocalPlayer.Entity;
-                if (!host)
+                bool Multiplayer = LocalPlayer.Entity;
+                if (!Multiplayer)
                 {
                     RLog.Msg("[RiseSpot] CrashCutscene : DONE");
                     __instance.StopAllCoroutines();
@@ -230,8 +230,8 @@ namespace RiseSpot
 
             string laptopPath = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/playerActorPosition/PlayerAnimatorController/Root/Hips/lapTop1";
 
-            GameObject laptop2 = introScene.gameObject.transform.Find(laptopPath).gameObject;
-            laptop = UnityEngine.Object.Instantiate(laptop2);
+            GameObject introLaptop = introScene.gameObject.transform.Find(laptopPath).gameObject;
+            laptop = UnityEngine.Object.Instantiate(introLaptop);
         }
 
 
@@ -432,13 +432,13 @@ namespace RiseSpot
 
                 flare.transform.position = randomPosition;
 
-                ItemRenderable component = flare.transform.Find("Renderable").GetComponent<ItemRenderable>();
-                component.OnEnable();
-                FlareWeaponController component2 = flare.gameObject.GetComponent<FlareWeaponController>();
+                ItemRenderable renderable = flare.transform.Find("Renderable").GetComponent<ItemRenderable>();
+                renderable.OnEnable();
+                FlareWeaponController flareController = flare.gameObject.GetComponent<FlareWeaponController>();
 
                 flare.SetActive(true);
 
-                component2.StartSfx();
+                flareController.StartSfx();
 
                 flare.transform.Find("FlareAnimated(Clone)/FlareFX").gameObject.SetActive(true);
                 RLog.Msg("setupFlare : DONE");
@@ -489,8 +489,8 @@ namespace RiseSpot
             PointLight3.SetActive(false);
 
             GameObject reflectionGo = crashScene.transform.Find("positionOffset/introTreeCrash_ANIM_main_helicopter/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Render/Reflection Probe").gameObject;
-            GameObject badBuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
-            badBuyLight.SetActive(false);
+            GameObject badGuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
+            badGuyLight.SetActive(false);
 
             reflectionGo.SetActive(false);
         }
@@ -526,11 +526,11 @@ namespace RiseSpot
             PointLight2.SetActive(false);
             PointLight3.SetActive(false);
 
-            GameObject badBuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
+            GameObject badGuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
 
             GameObject reflectionGo = crashScene.transform.Find("repositionScene/introSnowCrash_ANIM_helicopter/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Render/Reflection Probe").gameObject;
 
-            badBuyLight.SetActive(false);
+            badGuyLight.SetActive(false);
             reflectionGo.SetActive(false);
         }
 
@@ -549,9 +549,9 @@ namespace RiseSpot
             PointLight2.SetActive(false);
             PointLight3.SetActive(false);
 
-            GameObject badBuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
+            GameObject badGuyLight = crashScene.transform.Find("BadGuyBadGuyIntro/BadGuyLights").gameObject;
             GameObject reflectionGo = crashScene.transform.Find("sceneReposition/introLakeCrash_ANIM_helicopter/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Render/Reflection Probe").gameObject;
-            badBuyLight.SetActive(false);
+            badGuyLight.SetActive(false);
             reflectionGo.SetActive(false);
         }
 
@@ -565,13 +565,13 @@ namespace RiseSpot
 
         private static void setupShovel()
         {
-            GameObject findLantern = LocalPlayer.Transform.Find("InventorySystem/Visuals/TEMP/MultiTool").gameObject;
+            GameObject multiTool = LocalPlayer.Transform.Find("InventorySystem/Visuals/TEMP/MultiTool").gameObject;
 
-            if (findLantern != null)
+            if (multiTool != null)
             {
 
 
-                shovelCopy = UnityEngine.Object.Instantiate(findLantern);
+                shovelCopy = UnityEngine.Object.Instantiate(multiTool);
                 shovelCopy.SetActive(true);
 
 
