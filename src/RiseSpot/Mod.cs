@@ -47,15 +47,15 @@ namespace RiseSpot
         }
         private static void loadSound(string soundName, string path)
         {
-            string assembly = LoaderEnvironment.ModsDirectory;
-            path = Path.Combine(assembly, path ?? "");
+            string modsDirectory = LoaderEnvironment.ModsDirectory;
+            path = Path.Combine(modsDirectory, path ?? "");
             SonsSdk.SoundTools.RegisterSound(soundName, path, false);
             RLog.Msg("Sound loaded: " + soundName);
         }
         private static void loadBank(string path)
         {
-            string assembly = LoaderEnvironment.ModsDirectory;
-            path = Path.Combine(assembly, path ?? "");
+            string modsDirectory = LoaderEnvironment.ModsDirectory;
+            path = Path.Combine(modsDirectory, path ?? "");
             SonsSdk.SoundTools.LoadBank(path);
         }
 
