@@ -223,14 +223,12 @@ namespace RiseSpot
 
             _searchIndex = crashIndex;
 
-            GameObject crashScenename_01 = openingCutscene._helicopterCrashCutscenes[crashIndex];
-
             StartSearch(openingCutscene._helicopterCrashCutscenes[crashIndex].name, true);
 
 
             string laptopPath = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/playerActorPosition/PlayerAnimatorController/Root/Hips/lapTop1";
 
-            GameObject introLaptop = introScene.gameObject.transform.Find(laptopPath).gameObject;
+            GameObject introLaptop = introScene.transform.Find(laptopPath).gameObject;
             laptop = UnityEngine.Object.Instantiate(introLaptop);
         }
 
@@ -280,8 +278,6 @@ namespace RiseSpot
 
                     RiseAdd.setupCrashShovel(lampSearchPath, -6.0891f, -1.0218f, -5.1127f);
 
-                    Transform lampPlace = GameObject.Find(lampSearchPath).transform;
-
                     pathToPlayerGoRobby = crashScene.name + "/positionOffset/introTreeCrash_ANIM_main_helicopter/Chopper/rotateOffset/chopper_CST1/moveOffset/RobbyCutScene/TacticalSoldier/GEO";
 
                     setCrashRobby(pathToPlayerGoRobby);
@@ -295,7 +291,7 @@ namespace RiseSpot
 
                     GameObject _fireSearch = GameObject.Find(pathToPlayerGo);
 
-                    GameObject fireComponent = UnityEngine.Object.Instantiate(_fireSearch);
+                    UnityEngine.Object.Instantiate(_fireSearch);
 
                     break;
 
@@ -434,7 +430,7 @@ namespace RiseSpot
 
                 ItemRenderable renderable = flare.transform.Find("Renderable").GetComponent<ItemRenderable>();
                 renderable.OnEnable();
-                FlareWeaponController flareController = flare.gameObject.GetComponent<FlareWeaponController>();
+                FlareWeaponController flareController = flare.GetComponent<FlareWeaponController>();
 
                 flare.SetActive(true);
 

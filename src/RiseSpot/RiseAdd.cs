@@ -227,7 +227,7 @@ namespace RiseSpot
                     GameObject backpack = chopperCutscene._backpackRoot.transform.Find("Root/Backpack").gameObject;
                     GameObject backpackCopy = GameObject.Instantiate(backpack);
 
-                    Transform introset = Utility.introScene.transform.Find("RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA").transform;
+                    Transform introset = Utility.introScene.transform.Find("RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA");
                     backpackCopy.SetParent(introset, false);
 
                     backpackCopy.SetActive(true);
