@@ -387,11 +387,11 @@ namespace RiseSpot
                 if (parentHelicopter != null)
                 {
                     newChopper.SetParent(parentHelicopter, false);
-                    newChopper.transform.localScale = new Vector3(1f, 1f, 1f);
+                    newChopper.transform.localScale = Vector3.one;
                     newChopper.transform.localPosition = new Vector3(0.2453f, 180.0000f, 32.5654f);
 
                     newChopper2.SetParent(parentHelicopter, false);
-                    newChopper2.transform.localScale = new Vector3(1f, 1f, 1f);
+                    newChopper2.transform.localScale = Vector3.one;
                     newChopper2.transform.localPosition = new Vector3(300.0000f, 330.0000f, 15.8817f);
                 }
                 else

@@ -200,7 +200,7 @@ namespace RiseSpot
 
             Transform introset = Utility.introScene.transform.Find("RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA");
             Utility.fireCopy.SetParent(introset, false);
-            Utility.fireCopy.transform.localPosition = new Vector3(0, 0, 0);
+            Utility.fireCopy.transform.localPosition = Vector3.zero;
             Utility.fireCopy.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             Utility.fireCopy.SetActive(false);
         }
@@ -265,7 +265,7 @@ namespace RiseSpot
                 Vector3 globalPos = new Vector3(randomLocalPos.x, 0f, randomLocalPos.y) + spawnLocation.position;
 
                 Utility.laptop.transform.position = globalPos;
-                Utility.laptop.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                Utility.laptop.transform.localScale = Vector3.one;
                 Utility.laptop.transform.Find("Display_Laptop 1/LaptopB/MusicPlayer").gameObject.SetActive(true);
                 Utility.laptop.transform.Find("Display_Laptop 1/LaptopB/MusicPlayer (1)").gameObject.SetActive(true);
                 Utility.laptop.transform.Find("Display_Laptop 1/LaptopB/LaptopIntroScreens").gameObject.SetActive(false);
