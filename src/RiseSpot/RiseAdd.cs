@@ -133,18 +133,18 @@ namespace RiseSpot
         }
         public static void setIntroLight()
         {
-            string S1 = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Lighting";
-            string S2 = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Point Light (3)";
-            string S3 = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Point Light";
+            string lightingPath = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Lighting";
+            string pointLight3Path = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Point Light (3)";
+            string pointLightPath = "RootObject/introCrash_ANIM_helicopters_extended/masterRotate/radiusOffset/largeSpinOffset/pathOffset/Chopper/rotateOffset/chopper_CST1/moveOffset/HelicopterAActorPosition/HelicopterA/Point Light";
 
-            GameObject SM1 = Utility.introScene.transform.Find(S1).gameObject;
-            GameObject SM2 = Utility.introScene.transform.Find(S2).gameObject;
-            GameObject SM3 = Utility.introScene.transform.Find(S3).gameObject;
-            SM1.SetActive(false);
-            SM2.SetActive(true);
-            SM3.SetActive(true);
-            Utility.introLight2 = SM2;
-            Utility.introLight3 = SM3;
+            GameObject lighting = Utility.introScene.transform.Find(lightingPath).gameObject;
+            GameObject pointLight3 = Utility.introScene.transform.Find(pointLight3Path).gameObject;
+            GameObject pointLight = Utility.introScene.transform.Find(pointLightPath).gameObject;
+            lighting.SetActive(false);
+            pointLight3.SetActive(true);
+            pointLight.SetActive(true);
+            Utility.introLight2 = pointLight3;
+            Utility.introLight3 = pointLight;
 
             Color newCol = new Color(0.6353f, 1.0f, 0.8395f, 1.0f);
             Utility.introLightComp1 = Utility.introLight2.GetComponent<Light>();
